@@ -30,6 +30,7 @@ public class StartMenuController : MonoBehaviour {
 	}
 	
 	void Start () {
+		showLanguageSelection();
 	}
 	
 	// Update is called once per frame

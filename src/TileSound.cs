@@ -112,7 +112,7 @@ public class TileSound : MonoBehaviour
     /// At most two non-primary robot effects count as playing at once; a primary effect always
     /// plays. soundsPlaying only ever goes up here.
     /// </summary>
-    public void playSound(RobotEffects effect, bool primary)
+    public void playSound(RobotEffects effect, bool primary = false)
     {
         if (soundsPlaying < 2 || primary)
         {

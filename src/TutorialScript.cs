@@ -72,7 +72,7 @@ public class TutorialScript: MonoBehaviour {
 		showTornado = false;
 		gameSettings = GameSettings.getInstance();
 		switch (gameSettings.selectedLanguage) {
-		case Language.english:
+		case Language.English:
 		// Any language without its own case gets the English pictures.
 		default:
 			int counter = 0;
@@ -82,7 +82,7 @@ public class TutorialScript: MonoBehaviour {
 				counter++;
 			}
 			break;
-		case Language.danish:
+		case Language.Danish:
 			counter = 0;
 			tur = new Texture2D[dan.Length];
 			foreach (var image in this.dan) {

@@ -1,0 +1,23 @@
+// Stand-in for the Unity engine: WWW, which records each request and sends nothing. Not the engine.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class WWW
+	{
+		// The URLs asked for, oldest first, for the host and the tests.
+		public static List<string> requests = new List<string>();
+
+		public readonly string url;
+
+		public WWW(string url)
+		{
+			this.url = url;
+			requests.Add(url);
+		}
+
+		// Percent-encodes everything but letters, digits and - _ . ~
+		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
+	}
+}
