@@ -30,7 +30,8 @@ public static class Scenes
 
 	public static void register()
 	{
-		Engine.registerScene("tutorial", () => { level(tutorialBoard); component<TutorialScript>("Tutorial", t => fill(t, "eng", "dan")); });
+		// Its step t2 counts a camera turn only from a rotation.y other than 0: the camera starts turned.
+		Engine.registerScene("tutorial", () => { level(tutorialBoard); Camera.main.GetComponent<CameraScript>().getCameraController().rotation = new Vector3(50, 20, 0); component<TutorialScript>("Tutorial", t => fill(t, "eng", "dan")); });
 		Engine.registerScene("credits", () => settings());
 		Engine.registerScene("MainMenu", mainMenu);
 		foreach (string name in new[] { "level1", "level2", "level3", "level4" })
@@ -57,11 +58,13 @@ public static class Scenes
 				f.SetValue(c, Enumerable.Range(1, 13).Select(n => texture(f.Name + n)).ToArray());
 	}
 
+	// As a scene loads: the fields are set before the object awakes.
 	static T component<T>(string name, Action<T> setUp = null) where T : Component
 	{
-		var go = new GameObject(name);
+		var go = new GameObject(name) { active = false };
 		T c = go.AddComponent<T>();
 		setUp?.Invoke(c);
+		go.active = true;
 		return c;
 	}
 
@@ -71,7 +74,8 @@ public static class Scenes
 	{
 		foreach (Tile t in tiles)
 			TileScript.createTile(new[] { t.i, t.j }, t.type).tileHeight = t.height;
-		TileController.updateFlow(true);
+		// In the next LateUpdate: the tiles' bufferedHeight, which the flow reads, follows tileHeight in their Update.
+		TileController.updateFlow();
 	}
 
 	// A level: its board, the camera rig on CameraTargetControl, and the game's scene objects.
@@ -79,7 +83,7 @@ public static class Scenes
 	{
 		settings();
 		board(tiles);
-		GameObject target = component<KeyboardController>("CameraTargetControl", k => k.movementLimit = new Rect(2, 2, 20, 20)).gameObject;
+		GameObject target = component<KeyboardController>("CameraTargetControl", k => { k.movementLimit = new Rect(2, 2, 20, 20); k.mouseDamping = 0.01f; }).gameObject;
 		target.transform.position = new Vector3(2, 10, 2);
 		var cam = new GameObject("Main Camera") { tag = "MainCamera" };
 		cam.AddComponent<Camera>();
@@ -100,8 +104,12 @@ public static class Scenes
 	{
 		var balls = new Tile[100];
 		for (int n = 0; n < balls.Length; n++)
-			balls[n] = new Tile(n / 10, n % 10, TileType.Ball, TileScript.DEFAULT_BALL_HEIGHT);
+			balls[n] = new Tile(n / 10, n % 10, TileType.Neutral, TileScript.DEFAULT_BALL_HEIGHT);
 		level(balls);
+		// createTile(pos, Ball) unlinks a new ball from the balls beside it and drops them from the
+		// controller (TileScript.createType), so the grid is laid linked, then turned into balls.
+		foreach (TileScript t in TileController.getInstance().tiles)
+			t.changeType(TileType.Ball);
 		component<RandomLevelCreator>("RandomLevelCreator");
 	}
 

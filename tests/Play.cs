@@ -28,6 +28,7 @@ public static class Play
 		TutorialScript.showTornado = true;
 		InputController.canCreateTornado = true;
 		TileController.isEditMode = false;
+		GameSettings._level2unlocked = GameSettings._level3unlocked = GameSettings._level4unlocked = GameSettings._levelRandomUnlocked = false;
 	}
 
 	public static void scene(string name)

@@ -38,6 +38,8 @@ namespace UnityEngine
 			foreach (GameObject go in kept.Where(g => !g.destroyed))
 				foreach (Component c in go.components.ToList())
 					Messages.send(c, "OnLevelWasLoaded", index);
+			// What the scene's objects destroyed as they awoke is gone before the first frame.
+			destroyDue();
 		}
 
 		public static void runFrame(float seconds)
@@ -66,16 +68,21 @@ namespace UnityEngine
 			foreach (Coroutine co in behaviours().SelectMany(mb => mb.coroutines.ToList()))
 				if (co.ready(true))
 					co.step();
-			foreach (var d in destroys.Where(d => d.at <= Time.time).ToList())
-			{
-				destroys.Remove(d);
-				Object.DestroyImmediate(d.obj);
-			}
+			destroyDue();
 			if (requestedLevel >= 0)
 			{
 				int level = requestedLevel;
 				requestedLevel = -1;
 				loadScene(level);
+			}
+		}
+
+		static void destroyDue()
+		{
+			foreach (var d in destroys.Where(d => d.at <= Time.time).ToList())
+			{
+				destroys.Remove(d);
+				Object.DestroyImmediate(d.obj);
 			}
 		}
 

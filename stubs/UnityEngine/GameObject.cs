@@ -10,6 +10,7 @@ namespace UnityEngine
 		// Every live object of the scene; prefabs loaded by Resources are templates and stay out of it.
 		internal static List<GameObject> scene = new List<GameObject>();
 		internal List<Component> components = new List<Component>();
+		List<Component> asleep = new List<Component>();
 		internal bool isTemplate, keptOnLoad, activeSelf = true;
 		public string tag = "Untagged";
 		public int layer;
@@ -45,9 +46,18 @@ namespace UnityEngine
 				if (activeSelf == value)
 					return;
 				activeSelf = value;
-				if (!value && !isTemplate)
+				if (isTemplate)
+					return;
+				if (!value)
 					foreach (Component c in GetComponentsInChildren<Component>(true))
 						Messages.send(c, "OnDisable");
+				else
+					foreach (Transform t in GetComponentsInChildren<Transform>())
+						foreach (Component c in t.gameObject.asleep.ToList())
+						{
+							t.gameObject.asleep.Remove(c);
+							t.gameObject.started(c);
+						}
 			}
 		}
 		public void SetActive(bool value) { active = value; }
@@ -73,11 +83,16 @@ namespace UnityEngine
 			return c;
 		}
 
-		// Awake at once, Start before its first Update.
+		// Awake at once, or when an inactive object becomes active; Start before its first Update.
 		internal void started(Component c)
 		{
 			if (!(c is MonoBehaviour mb))
 				return;
+			if (!activeInHierarchy)
+			{
+				asleep.Add(c);
+				return;
+			}
 			Messages.send(c, "Awake");
 			Engine.pendingStarts.Add(mb);
 		}
