@@ -78,8 +78,9 @@ public static class Program
 
 	static void printDraws()
 	{
+		var screen = new Rect(0, 0, Screen.width, Screen.height);
 		foreach (var d in GUI.draws)
-			Console.WriteLine("draw: " + d);
+			Console.WriteLine("draw: " + d + (d.clip == screen ? "" : " seen through " + d.clip));
 	}
 
 	static void printBoard()
