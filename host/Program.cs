@@ -8,12 +8,12 @@ using UnityEngine;
 /// command line, runs frames of 0.02 s and reads typed commands:
 ///   mouse X Y | press KEY | release KEY | scroll V | wait SECONDS | load SCENE | board | quit
 /// KEY is a KeyCode name (Mouse0 to Mouse2 for the mouse buttons). It prints the log as it comes,
-/// sounds as they start, scene loads, web requests, and after each wait the GUI draws of the last frame.
+/// sounds and videos as they start, scene loads, web requests, and after each wait the GUI draws of the last frame.
 /// </summary>
 public static class Program
 {
 	public const float FRAME = 0.02f;
-	static int sounds, requests;
+	static int sounds, videos, requests;
 	static string level;
 
 	public static int Main(string[] args)
@@ -71,6 +71,9 @@ public static class Program
 		foreach (string s in AudioSource.played.Skip(sounds))
 			Console.WriteLine("sound: " + s);
 		sounds = AudioSource.played.Count;
+		foreach (string v in MovieTexture.played.Skip(videos))
+			Console.WriteLine("video: " + v);
+		videos = MovieTexture.played.Count;
 		foreach (string r in WWW.requests.Skip(requests))
 			Console.WriteLine("request: " + r);
 		requests = WWW.requests.Count;
