@@ -60,7 +60,6 @@ namespace UnityEngine
 						}
 			}
 		}
-		public void SetActive(bool value) { active = value; }
 
 		public static GameObject Find(string name)
 		{
@@ -99,7 +98,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed); }
 
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 

@@ -113,32 +113,19 @@ namespace UnityEngine
 
 		private static KeyCode mouseKey(int button)
 		{
-			if (button < 0 || button > 6) throw new ArgumentException("Invalid mouse button " + button);
+			if (button < 0 || button > 2) throw new ArgumentException("Invalid mouse button " + button);
 			return KeyCode.Mouse0 + button;
 		}
 
 		private static KeyCode buttonKey(string name)
 		{
-			switch (name)
-			{
-				case "Fire1": return KeyCode.Mouse0;
-				case "Fire2": return KeyCode.Mouse1;
-				case "Fire3": return KeyCode.Mouse2;
-			}
+			if (name == "Fire1") return KeyCode.Mouse0;
 			throw new ArgumentException("Input Button " + name + " is not setup.");
 		}
 
 		private static readonly Dictionary<string, KeyCode> named = new Dictionary<string, KeyCode>
 		{
-			{ "up", KeyCode.UpArrow }, { "down", KeyCode.DownArrow },
-			{ "left", KeyCode.LeftArrow }, { "right", KeyCode.RightArrow },
-			{ "space", KeyCode.Space }, { "return", KeyCode.Return }, { "escape", KeyCode.Escape },
-			{ "pause", KeyCode.Pause }, { "tab", KeyCode.Tab }, { "backspace", KeyCode.Backspace },
-			{ "delete", KeyCode.Delete }, { "insert", KeyCode.Insert }, { "home", KeyCode.Home },
-			{ "end", KeyCode.End }, { "page up", KeyCode.PageUp }, { "page down", KeyCode.PageDown },
-			{ "left shift", KeyCode.LeftShift }, { "right shift", KeyCode.RightShift },
-			{ "left ctrl", KeyCode.LeftControl }, { "right ctrl", KeyCode.RightControl },
-			{ "left alt", KeyCode.LeftAlt }, { "right alt", KeyCode.RightAlt },
+			{ "up", KeyCode.UpArrow }, { "down", KeyCode.DownArrow }, { "left", KeyCode.LeftArrow }, { "right", KeyCode.RightArrow },
 		};
 
 		private static KeyCode keyNamed(string name)
@@ -146,11 +133,8 @@ namespace UnityEngine
 			KeyCode key;
 			if (named.TryGetValue(name, out key)) return key;
 			if (name.Length == 1 && name[0] >= 'a' && name[0] <= 'z') return KeyCode.A + (name[0] - 'a');
-			if (name.Length == 1 && name[0] >= '0' && name[0] <= '9') return KeyCode.Alpha0 + (name[0] - '0');
-			if (name.StartsWith("mouse ") && name.Length == 7 && name[6] >= '0' && name[6] <= '6')
+			if (name.StartsWith("mouse ") && name.Length == 7 && name[6] >= '0' && name[6] <= '2')
 				return KeyCode.Mouse0 + (name[6] - '0');
-			if (name.Length >= 2 && name[0] == 'f' && int.TryParse(name.Substring(1), out int n) && n >= 1 && n <= 12)
-				return KeyCode.F1 + (n - 1);
 			throw new ArgumentException("Input Key named: " + name + " is unknown");
 		}
 	}

@@ -142,8 +142,6 @@ namespace UnityEngine
 		{
 			var found = GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components)
 				.Where(c => type.IsInstanceOfType(c) && !c.destroyed).Cast<object>().ToList();
-			if (type == typeof(GameObject))
-				found = GameObject.scene.Where(g => g.activeInHierarchy).Cast<object>().ToList();
 			Array result = Array.CreateInstance(type, found.Count);
 			for (int i = 0; i < found.Count; i++)
 				result.SetValue(found[i], i);
