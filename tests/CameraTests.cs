@@ -164,9 +164,14 @@ public class CameraTests
 		Assert.Contains("Warning: Could not start shake. Shake is not enabled on camerascript!", Debug.messages);
 		cs.cameraShake.enabled = true;
 		cs.shake();
-		Play.seconds(0.5f);
-		Assert.True(Vector3.Dot(cs.transform.forward, Vector3.forward) < 0.9999f);
-		Play.seconds(3.5f);
+		float least = 1;
+		for (int frame = 0; frame < 50; frame++)
+		{
+			Play.seconds(0.02f);
+			least = Mathf.Min(least, Vector3.Dot(cs.transform.forward, Vector3.forward));
+		}
+		Assert.True(least < 0.9999f);
+		Play.seconds(3);
 		Assert.True(Vector3.Dot(cs.transform.forward, Vector3.forward) > 0.999f, cs.transform.eulerAngles.ToString());
 	}
 
