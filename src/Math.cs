@@ -25,6 +25,6 @@ public class Math
 
 	public static Vector3 crossProduct(Vector3 a, Vector3 b)
 	{
-		return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+		return Vector3.Cross(a, b);
 	}
 }

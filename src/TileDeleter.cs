@@ -7,14 +7,9 @@ public class TileDeleter {
 
 	public static void DeleteTile(TileScript tile){
 		TileController tc = TileController.getInstance(false);
+		// Every tile registers with a controller as it awakes; removeTile also unlinks its neighbours.
 		if (tc != null){
 			tc.removeTile(tile);
-		}
-		else{
-			foreach (TileScript neighbor in tile.neighbors){
-				neighbor.neighbors.Remove(tile);
-			}
-			tile.neighbors.Clear();
 		}
 
 		if (Application.isPlaying)

@@ -94,13 +94,19 @@ public class CameraTests
 		Assert.Equal(yaw + 5, cam.eulerAngles.y, 1);
 	}
 
-	[Fact]
-	public void keyboardCameraMovesItsTargetInsideTheLimit()
+	// level1 running, the mouse still: the keyboard camera's target, CameraTargetControl.
+	static Transform keyboardTarget()
 	{
 		Play.scene("level1");
 		Play.mouse(new Vector3(300, 200));
 		Play.seconds(0.1f);
-		Transform target = GameObject.Find("CameraTargetControl").transform;
+		return GameObject.Find("CameraTargetControl").transform;
+	}
+
+	[Fact]
+	public void keyboardCameraMovesItsTargetInsideTheLimit()
+	{
+		Transform target = keyboardTarget();
 		Vector3 tileBefore = Play.onScreen(Play.tile(0, 0));
 		hold(KeyCode.W, 0.5f);
 		near(new Vector3(2, 10, 7), target.position, 0.3f);
@@ -421,10 +427,7 @@ public class CameraTests
 	[Fact]
 	public void keyboardCameraStandsStillWhilePaused()
 	{
-		Play.scene("level1");
-		Play.mouse(new Vector3(300, 200));
-		Play.seconds(0.1f);
-		Transform target = GameObject.Find("CameraTargetControl").transform;
+		Transform target = keyboardTarget();
 		Pause.pauseGame(true);
 		hold(KeyCode.W, 0.2f);
 		Input.setMouseButton(2, true);
