@@ -8,13 +8,15 @@ using UnityEngine;
 /// command line, runs frames of 0.02 s and reads typed commands:
 ///   mouse X Y | press KEY | release KEY | scroll V | wait SECONDS | load SCENE | board | quit
 /// KEY is a KeyCode name (Mouse0 to Mouse2 for the mouse buttons). It prints the log as it comes,
-/// sounds and videos as they start, scene loads, web requests, and after each wait the GUI draws of the last frame.
+/// sounds and videos as they start, scene loads, web requests, screen mode changes, and after each wait the GUI draws
+/// of the last frame.
 /// </summary>
 public static class Program
 {
 	public const float FRAME = 0.02f;
 	static int sounds, videos, requests;
 	static string level;
+	static bool fullScreen;
 
 	public static int Main(string[] args)
 	{
@@ -77,6 +79,8 @@ public static class Program
 		foreach (string r in WWW.requests.Skip(requests))
 			Console.WriteLine("request: " + r);
 		requests = WWW.requests.Count;
+		if (Screen.fullScreen != fullScreen)
+			Console.WriteLine("screen: " + ((fullScreen = Screen.fullScreen) ? "full screen" : "window"));
 	}
 
 	static void printDraws()
@@ -97,6 +101,11 @@ public static class Program
 					t.tileGridPosition[0], t.tileGridPosition[1], t.currentType, t.tileHeightReal,
 					t.currentBehaviour == null ? 0 : t.currentBehaviour.health, s.x, s.y));
 			}
+		foreach (ButtonScipt b in UnityEngine.Object.FindObjectsOfType(typeof(ButtonScipt)))
+		{
+			Vector3 s = Camera.main.WorldToScreenPoint(b.transform.position);
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "button {0} at {1:0} {2:0}", b.value, s.x, s.y));
+		}
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "cloud {0:0.0} paused {1} won {2} lost {3}",
 			Cloud.cloudPower, Pause.isGamePaused, InputController.youWonThegame, InputController.youLostThegame));
 	}

@@ -11,10 +11,6 @@ public class AudioLoader : MonoBehaviour {
 	private List<AudioSource> sources = new List<AudioSource>();
 	
 	public static void playSound(AudioClip clip) {
-		if (clip == null) {
-			Debug.LogWarning("AudioLoader was asked to play no clip");
-			return;
-		}
 		if (instance == null) {
 			instance = createInstance();
 		}

@@ -28,10 +28,6 @@ public class ButtonScipt : MonoBehaviour {
 	
 	// On release, so the press that started a video is not read as a skip while it is held.
 	void OnMouseUp() {
-		if (sendMessageObject == null) {
-			Debug.LogWarning("Button " + value + " has no object to send to");
-			return;
-		}
 		sendMessageObject.SendMessage("OnButtonPress", value);
 	}
 }

@@ -112,11 +112,6 @@ public class CameraScript : MonoBehaviour
 	#region Unity callbacks
 	void Start()
 	{
-		// A camera set up in a scene rather than through CameraCreation gets its modules here.
-		if (cameraController == null)
-		{
-			onCreate();
-		}
 		if (targetTransform != null)
 		{
 			currentTarget = targetTransform.position + targetOffset;
@@ -159,10 +154,6 @@ public class CameraScript : MonoBehaviour
 
 	void OnDrawGizmosSelected()
 	{
-		if (cameraController == null)
-		{
-			return;
-		}
 		cameraController.onDrawGizmosSelected();
 		foreach (CameraObject module in enabledModules())
 		{

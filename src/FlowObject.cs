@@ -27,7 +27,6 @@ public class FlowObject {
 	/// </summary>
 	public float getOwnFlow(){
 		float t = (tile.bufferedHeight - GameController.MIN_TILEHEIGHT) / (GameController.MAX_TILEHEIGHT - GameController.MIN_TILEHEIGHT);
-		t = Mathf.Clamp(t, 0, 1);
 		return GameController.FLOW_LIMITS[0] + (GameController.FLOW_LIMITS[1] - GameController.FLOW_LIMITS[0]) * t;
 	}
 

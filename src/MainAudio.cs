@@ -36,10 +36,6 @@ public class MainAudio : MonoBehaviour {
 	}
 	
 	void play(AudioClip clip, bool loop) {
-		if (clip == null) {
-			Debug.LogWarning("MainAudio has no clip to play");
-			return;
-		}
 		audio.clip = clip;
 		audio.loop = loop;
 		audio.Play();

@@ -61,8 +61,6 @@ public class TileController : MonoBehaviour {
 	}
 
 	public void addTile(TileScript ts){
-		if (tiles.Contains(ts))
-			return;
 		tiles.Add(ts);
 		tileCount[ts.currentType]++;
 

@@ -6,11 +6,8 @@ using UnityEngine;
 public class TileDeleter {
 
 	public static void DeleteTile(TileScript tile){
-		TileController tc = TileController.getInstance(false);
-		// Every tile registers with a controller as it awakes; removeTile also unlinks its neighbours.
-		if (tc != null){
-			tc.removeTile(tile);
-		}
+		// removeTile also unlinks its neighbours.
+		TileController.getInstance().removeTile(tile);
 
 		if (Application.isPlaying)
 			Object.Destroy(tile.gameObject);

@@ -72,7 +72,6 @@ public class TutorialTests
 		Play.click(forward);
 		Play.seconds(1);
 		drag(0, 2, -250);
-		drag(1, 1, 260);
 		Assert.True(shows("eng9"));
 		Play.seconds(3);
 		clickMachine();

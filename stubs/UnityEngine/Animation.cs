@@ -12,8 +12,6 @@ namespace UnityEngine
 		public bool loop;
 		readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
 
-		public AnimationClip() { }
-
 		public AnimationEvent[] events { get { return eventList.ToArray(); } }
 
 		public void AddEvent(AnimationEvent evt) { eventList.Add(evt); }
@@ -88,8 +86,6 @@ namespace UnityEngine
 			else
 				all().Add(new AnimationState(newName, clip));
 		}
-
-		public bool isPlaying { get { return playing != null; } }
 
 		public bool IsPlaying(string name) { return playing != null && playing.name == name; }
 

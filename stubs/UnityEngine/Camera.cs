@@ -9,7 +9,7 @@ namespace UnityEngine
 		public float depth = 0;
 		public float nearClipPlane = 0.3f;
 
-		/// The enabled camera on an active scene object tagged "MainCamera", or null.
+		/// The camera on an active scene object tagged "MainCamera", or null.
 		public static Camera main
 		{
 			get
@@ -20,7 +20,7 @@ namespace UnityEngine
 					foreach (Component c in go.components)
 					{
 						Camera cam = c as Camera;
-						if (cam != null && cam.enabled && !cam.destroyed) return cam;
+						if (cam != null && !cam.destroyed) return cam;
 					}
 				}
 				return null;

@@ -6,12 +6,11 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
-		public bool enabled = true;
 
-		/// Takes part in physics: enabled, not destroyed, on an active object.
+		/// Takes part in physics: not destroyed, on an active object.
 		internal bool live
 		{
-			get { return enabled && !destroyed && gameObject != null && gameObject.activeInHierarchy; }
+			get { return !destroyed && gameObject != null && gameObject.activeInHierarchy; }
 		}
 
 		/// Distance along the ray (unit direction) where it enters the shape. A ray that starts
@@ -55,33 +54,9 @@ namespace UnityEngine
 			return distance >= 0;
 		}
 
-		internal static Vector3 closestOnSegment(Vector3 p, Vector3 a, Vector3 b)
-		{
-			Vector3 ab = b - a;
-			float len2 = Vector3.Dot(ab, ab);
-			if (len2 <= 0) return a;
-			float s = Math.Clamp(Vector3.Dot(p - a, ab) / len2, 0f, 1f);
-			return a + ab * s;
-		}
-
 		internal static float comp(Vector3 v, int i)
 		{
 			return i == 0 ? v.x : i == 1 ? v.y : v.z;
-		}
-
-		internal static Vector3 unitAxis(int i)
-		{
-			return new Vector3(i == 0 ? 1 : 0, i == 1 ? 1 : 0, i == 2 ? 1 : 0);
-		}
-
-		internal static Vector3 min3(Vector3 a, Vector3 b)
-		{
-			return new Vector3(MathF.Min(a.x, b.x), MathF.Min(a.y, b.y), MathF.Min(a.z, b.z));
-		}
-
-		internal static Vector3 max3(Vector3 a, Vector3 b)
-		{
-			return new Vector3(MathF.Max(a.x, b.x), MathF.Max(a.y, b.y), MathF.Max(a.z, b.z));
 		}
 	}
 }

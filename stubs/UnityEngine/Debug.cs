@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Debug (the log, debug lines) and Gizmos; lines are recorded, not drawn. Not the engine.
+// Stand-in for the Unity engine: Debug (the log; debug lines are not drawn) and Gizmos, whose shapes are recorded, not drawn. Not the engine.
 using System;
 using System.Collections.Generic;
 
@@ -6,26 +6,8 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		// A line from start to end in the world.
-		public sealed class Line
-		{
-			public readonly Vector3 start;
-			public readonly Vector3 end;
-			public readonly Color color;
-
-			internal Line(Vector3 start, Vector3 end, Color color)
-			{
-				this.start = start;
-				this.end = end;
-				this.color = color;
-			}
-		}
-
 		// Everything logged, as printed, oldest first.
 		public static List<string> messages = new List<string>();
-		// The lines drawn in the latest frame that drew any.
-		public static List<Line> lines = new List<Line>();
-		static int linesFrame = -1;
 
 		static void log(string text)
 		{
@@ -41,37 +23,23 @@ namespace UnityEngine
 
 		public static void LogError(object message) { log("Error: " + message); }
 
-		public static void DrawLine(Vector3 start, Vector3 end, Color color)
-		{
-			if (linesFrame != Time.frameCount)
-			{
-				lines.Clear();
-				linesFrame = Time.frameCount;
-			}
-			lines.Add(new Line(start, end, color));
-		}
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { DrawLine(start, start + dir, color); }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	public static class Gizmos
 	{
-		// kind is "line" (from a to b), "sphere" or "wireSphere" (centre a, radius) or "wireCube" (centre a, size b).
+		// kind is "line", "sphere", "wireSphere" or "wireCube"; radius is the spheres'.
 		public sealed class Shape
 		{
 			public readonly string kind;
-			public readonly Vector3 a;
-			public readonly Vector3 b;
 			public readonly float radius;
-			public readonly Color color;
 
-			internal Shape(string kind, Vector3 a, Vector3 b, float radius, Color color)
+			internal Shape(string kind, float radius)
 			{
 				this.kind = kind;
-				this.a = a;
-				this.b = b;
 				this.radius = radius;
-				this.color = color;
 			}
 		}
 
@@ -80,24 +48,24 @@ namespace UnityEngine
 		public static List<Shape> shapes = new List<Shape>();
 		static int shapesFrame = -1;
 
-		static void add(string kind, Vector3 a, Vector3 b, float radius)
+		static void add(string kind, float radius)
 		{
 			if (shapesFrame != Time.frameCount)
 			{
 				shapes.Clear();
 				shapesFrame = Time.frameCount;
 			}
-			shapes.Add(new Shape(kind, a, b, radius, color));
+			shapes.Add(new Shape(kind, radius));
 		}
 
-		public static void DrawLine(Vector3 from, Vector3 to) { add("line", from, to, 0f); }
+		public static void DrawLine(Vector3 from, Vector3 to) { add("line", 0f); }
 
-		public static void DrawRay(Vector3 from, Vector3 direction) { add("line", from, from + direction, 0f); }
+		public static void DrawRay(Vector3 from, Vector3 direction) { add("line", 0f); }
 
-		public static void DrawSphere(Vector3 center, float radius) { add("sphere", center, center, radius); }
+		public static void DrawSphere(Vector3 center, float radius) { add("sphere", radius); }
 
-		public static void DrawWireSphere(Vector3 center, float radius) { add("wireSphere", center, center, radius); }
+		public static void DrawWireSphere(Vector3 center, float radius) { add("wireSphere", radius); }
 
-		public static void DrawWireCube(Vector3 center, Vector3 size) { add("wireCube", center, size, 0f); }
+		public static void DrawWireCube(Vector3 center, Vector3 size) { add("wireCube", 0f); }
 	}
 }

@@ -58,7 +58,7 @@ namespace UnityEngine
 				if (co.ready(false))
 					co.step();
 			foreach (Component c in GameObject.scene.ToList().SelectMany(g => g.components.ToList()))
-				if (!c.destroyed && c.isEnabled && c.gameObject.activeInHierarchy)
+				if (!c.destroyed && c.gameObject.activeInHierarchy)
 					c.engineUpdate();
 			each("LateUpdate");
 			Physics.sendMouseMessages();
@@ -86,7 +86,7 @@ namespace UnityEngine
 			}
 		}
 
-		static bool live(MonoBehaviour mb) { return !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy; }
+		static bool live(MonoBehaviour mb) { return !mb.destroyed && mb.gameObject.activeInHierarchy; }
 
 		static IEnumerable<MonoBehaviour> behaviours()
 		{

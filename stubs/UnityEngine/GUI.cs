@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { ScaleToFit }
 
 	public class GUIStyle
 	{
@@ -12,14 +12,7 @@ namespace UnityEngine
 
 	public class GUIContent
 	{
-		public string text;
-		public string tooltip;
-
-		public GUIContent(string text, string tooltip)
-		{
-			this.text = text;
-			this.tooltip = tooltip;
-		}
+		public GUIContent(string text, string tooltip) { }
 	}
 
 	public class GUILayer : Behaviour { }
@@ -36,16 +29,14 @@ namespace UnityEngine
 			public readonly string name;
 			public readonly Rect rect;
 			public readonly Rect clip;
-			public readonly int depth;
 			public readonly Color color;
 
-			internal Draw(string kind, string name, Rect rect, Rect clip, int depth, Color color)
+			internal Draw(string kind, string name, Rect rect, Rect clip, Color color)
 			{
 				this.kind = kind;
 				this.name = name;
 				this.rect = rect;
 				this.clip = clip;
-				this.depth = depth;
 				this.color = color;
 			}
 
@@ -77,7 +68,7 @@ namespace UnityEngine
 		static Rect record(string kind, string name, Rect position)
 		{
 			Rect r = onScreen(position);
-			draws.Add(new Draw(kind, name, r, clip, depth, color));
+			draws.Add(new Draw(kind, name, r, clip, color));
 			return r;
 		}
 

@@ -87,8 +87,6 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return frameUp.Contains(key); }
 
 		public static bool GetKey(string name) { return GetKey(keyNamed(name)); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(keyNamed(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(keyNamed(name)); }
 
 		public static bool GetMouseButton(int button) { return GetKey(mouseKey(button)); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(mouseKey(button)); }

@@ -18,11 +18,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		public Coroutine StartCoroutine(string methodName)
-		{
-			return StartCoroutine((IEnumerator)Messages.find(GetType(), methodName).Invoke(this, null));
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine co in coroutines)
@@ -31,17 +26,15 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class WaitForEndOfFrame : YieldInstruction { }
+	public class WaitForEndOfFrame { }
 
-	public class Coroutine : YieldInstruction
+	public class Coroutine
 	{
 		internal IEnumerator routine;
 		internal MonoBehaviour owner;

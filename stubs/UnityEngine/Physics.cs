@@ -8,7 +8,7 @@ namespace UnityEngine
 	{
 		private const int ignoreRaycastLayer = 2;
 
-		/// Every collider that takes part now: enabled, on an active object in the scene.
+		/// Every collider that takes part now: on an active object in the scene.
 		private static List<Collider> liveColliders()
 		{
 			List<Collider> found = new List<Collider>();

@@ -1,19 +1,11 @@
-// Stand-in for the Unity engine: Random, one seedable source of random numbers for the whole process. Not the engine.
+// Stand-in for the Unity engine: Random, one source of random numbers for the whole process. Not the engine.
 using System;
 
 namespace UnityEngine
 {
 	public static class Random
 	{
-		static int currentSeed = Environment.TickCount;
-		static System.Random source = new System.Random(currentSeed);
-
-		// Setting the seed starts the sequence over, so a run can be repeated.
-		public static int seed
-		{
-			get { return currentSeed; }
-			set { currentSeed = value; source = new System.Random(value); }
-		}
+		static System.Random source = new System.Random();
 
 		// From min up to but not including max; min when the range is empty.
 		public static int Range(int min, int max)

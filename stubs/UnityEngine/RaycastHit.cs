@@ -6,10 +6,5 @@ namespace UnityEngine
 		public Collider collider { get; set; }
 		public Vector3 point { get; set; }
 		public float distance { get; set; }
-
-		public Transform transform
-		{
-			get { return collider == null ? null : collider.transform; }
-		}
 	}
 }

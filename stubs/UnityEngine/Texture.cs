@@ -7,8 +7,6 @@ namespace UnityEngine
 	{
 		public int width;
 		public int height;
-
-		public Texture() { }
 	}
 
 	public class Texture2D : Texture

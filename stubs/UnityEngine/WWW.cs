@@ -9,11 +9,8 @@ namespace UnityEngine
 		// The URLs asked for, oldest first, for the host and the tests.
 		public static List<string> requests = new List<string>();
 
-		public readonly string url;
-
 		public WWW(string url)
 		{
-			this.url = url;
 			requests.Add(url);
 		}
 
