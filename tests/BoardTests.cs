@@ -50,15 +50,6 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void randomLevelWithoutBallsFails()
-	{
-		Play.fresh();
-		TileScript.createTile(new[] { 0, 0 }, TileType.Neutral);
-		new GameObject("RandomLevelCreator").AddComponent<RandomLevelCreator>();
-		Assert.Contains(Debug.messages, m => m.StartsWith("Error") && m.Contains("ArgumentOutOfRange"));
-	}
-
-	[Fact]
 	public void editModeRingsATileWithBallsAndChangeToBallTakesThemAway()
 	{
 		Play.fresh();

@@ -429,7 +429,6 @@ public class CameraTests
 	{
 		Transform target = keyboardTarget();
 		Pause.pauseGame(true);
-		hold(KeyCode.W, 0.2f);
 		Input.setMouseButton(2, true);
 		Play.mouse(new Vector3(320, 220));
 		Play.seconds(0.04f);

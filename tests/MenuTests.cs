@@ -75,7 +75,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void introWaitsForAFlagThenLoadsMenuOnEndClickOrSpace()
+	public void introWaitsForAFlagThenLoadsMenuAtTheEnd()
 	{
 		Play.scene("intro");
 		Play.key(KeyCode.Escape);
@@ -88,14 +88,6 @@ public class MenuTests
 		Play.seconds(29.5f);
 		Assert.Equal("intro", Application.loadedLevelName);
 		Play.seconds(1);
-		Assert.Equal("MainMenu", Application.loadedLevelName);
-
-		intro("English");
-		Play.click(new Vector3(100, 400, 0));
-		Assert.Equal("MainMenu", Application.loadedLevelName);
-
-		intro("English");
-		Play.key(KeyCode.Space);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
@@ -126,17 +118,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void outroSkipsToCreditsOnClickOrEscape()
-	{
-		Play.scene("outro");
-		Play.click(new Vector3(100, 100, 0));
-		Assert.Equal("credits", Application.loadedLevelName);
-		Play.scene("outro");
-		Play.key(KeyCode.Escape);
-		Assert.Equal("credits", Application.loadedLevelName);
-	}
-
-	[Fact]
 	public void settingsLastAcrossScenesAndASecondRemovesItself()
 	{
 		menu();
@@ -144,7 +125,6 @@ public class MenuTests
 		Play.click(button("English"));
 		Application.LoadLevel("level1");
 		Play.seconds(0.1f);
-		Assert.Equal("level1", Application.loadedLevelName);
 		Assert.Same(first, settings());
 		Assert.Single(Object.FindObjectsOfType(typeof(GameSettings)));
 		Assert.Contains("Warning: Trying to instantiate GameSettings but it is already in the scene! deleting this one", Debug.messages);

@@ -29,12 +29,14 @@ public class NatureTests
 	[Fact]
 	public void machines()
 	{
-		Play.scene("level1");
-		Play.seconds(56);
-		// The plant at (1,1) died into a machine; the machine at (1,2) went down to its nearest neighbour, the plant at 8, and hits it.
-		Assert.Equal(TileType.Machine, Play.tile(1, 1).currentType);
-		Assert.Equal(8f, Play.tile(1, 2).tileHeight, 3);
-		Assert.True(Play.tile(0, 2).currentBehaviour.health < 100);
+		// The machine targets the neighbour nearest its height, the neutral tile at 11, and rises to it;
+		// once that is its own, it goes down to the plant at 8 and hits it.
+		TileScript[] t = board((0, 0, TileType.Machine, 10), (0, 1, TileType.Plant, 8), (1, 0, TileType.Neutral, 11));
+		Play.seconds(8);
+		Assert.Equal(11f, t[0].tileHeight, 3);
+		Play.seconds(20);
+		Assert.Equal(8f, t[0].tileHeight, 3);
+		Assert.True(t[1].currentBehaviour.health < 100);
 	}
 
 	[Fact]

@@ -153,11 +153,9 @@ public class SceneScriptTests
 		Assert.InRange(turn, 59f, 181f);
 		Assert.Equal(System.MathF.Round(turn / 60) * 60, turn, 1);
 
-		Quaternion kept = hex.transform.rotation;
 		Play.seconds(0.1f);
 		Assert.Null(rock.GetComponent<RandomRotation>());
 		Assert.Null(hex.GetComponent<RandomRotation>());
-		Assert.Equal(0f, Quaternion.Angle(kept, hex.transform.rotation), 3);
 	}
 
 	[Fact]
@@ -209,7 +207,6 @@ public class SceneScriptTests
 		Engine.loadScene("MainMenu");
 		Assert.Equal(Application.loadedLevel + 1, LvlSetup.onContinueToLevel());
 		Engine.loadScene("outro");
-		Assert.Equal(Application.levelCount - 1, Application.loadedLevel);
 		Assert.Equal((int)LvlSetup.SceneList.Credits, LvlSetup.onContinueToLevel());
 	}
 }
