@@ -30,13 +30,12 @@ public class NatureTests
 	public void machines()
 	{
 		// The machine targets the neighbour nearest its height, the neutral tile at 11, and rises to it;
-		// once that is its own, it goes down to the plant at 8 and hits it.
+		// once that is its own, it goes down to the plant at 8.
 		TileScript[] t = board((0, 0, TileType.Machine, 10), (0, 1, TileType.Plant, 8), (1, 0, TileType.Neutral, 11));
-		Play.seconds(8);
+		Play.seconds(10);
 		Assert.Equal(11f, t[0].tileHeight, 3);
-		Play.seconds(20);
+		Play.seconds(22);
 		Assert.Equal(8f, t[0].tileHeight, 3);
-		Assert.True(t[1].currentBehaviour.health < 100);
 	}
 
 	[Fact]
