@@ -29,6 +29,19 @@ public class CameraTests
 		return go;
 	}
 
+	// A trigger zone of the shape that takes the camera to 12 in 1 s, and a collider on the target to enter it.
+	static GameObject triggerZone(CameraScript cs, System.Type shape)
+	{
+		cs.cameraTrigger.createTriggerObject(shape);
+		GameObject zone = GameObject.Find("CameraTrigger_" + shape.Name);
+		TriggerScript trigger = zone.GetComponent<TriggerScript>();
+		trigger.updateCameraList();
+		trigger.settingsList[0].distance = 12;
+		trigger.settingsList[0].interpolateInTime = 1;
+		cs.targetTransform.gameObject.AddComponent<SphereCollider>();
+		return zone;
+	}
+
 	static void hold(KeyCode key, float s)
 	{
 		Input.setKey(key, true);
@@ -300,16 +313,10 @@ public class CameraTests
 	public void triggerZoneBlendsTheCameraInAndBackAndShakes()
 	{
 		CameraScript cs = rig();
-		cs.cameraTrigger.createTriggerObject(typeof(BoxCollider));
-		GameObject zone = GameObject.Find("CameraTrigger_BoxCollider");
+		GameObject zone = triggerZone(cs, typeof(BoxCollider));
 		Assert.True(zone.collider.isTrigger);
-		TriggerScript trigger = zone.GetComponent<TriggerScript>();
-		trigger.updateCameraList();
-		trigger.settingsList[0].distance = 12;
-		trigger.settingsList[0].interpolateInTime = 1;
-		trigger.triggerShake = true;
+		zone.GetComponent<TriggerScript>().triggerShake = true;
 		zone.transform.position = new Vector3(0, 0, 50);
-		cs.targetTransform.gameObject.AddComponent<SphereCollider>();
 		Play.seconds(0.1f);
 		zone.transform.position = cs.targetTransform.position;
 		Play.seconds(0.52f);
@@ -405,13 +412,7 @@ public class CameraTests
 	public void triggerReenteredWhileLeavingStillReturnsToTheFirstView()
 	{
 		CameraScript cs = rig();
-		cs.cameraTrigger.createTriggerObject(typeof(SphereCollider));
-		GameObject zone = GameObject.Find("CameraTrigger_SphereCollider");
-		TriggerScript trigger = zone.GetComponent<TriggerScript>();
-		trigger.updateCameraList();
-		trigger.settingsList[0].distance = 12;
-		trigger.settingsList[0].interpolateInTime = 1;
-		cs.targetTransform.gameObject.AddComponent<SphereCollider>();
+		GameObject zone = triggerZone(cs, typeof(SphereCollider));
 		zone.transform.position = cs.targetTransform.position;
 		Play.seconds(1.1f);
 		zone.transform.position = new Vector3(0, 0, 50);
