@@ -83,7 +83,7 @@ public static class Scenes
 	{
 		settings();
 		board(tiles);
-		GameObject target = component<KeyboardController>("CameraTargetControl", k => { k.movementLimit = new Rect(2, 2, 20, 20); k.mouseDamping = 0.01f; }).gameObject;
+		GameObject target = component<KeyboardController>("CameraTargetControl", k => { k.movementLimit = new Rect(2, 2, 20, 20); k.mouseDamping = 100; }).gameObject;
 		target.transform.position = new Vector3(2, 10, 2);
 		var cam = new GameObject("Main Camera") { tag = "MainCamera" };
 		cam.AddComponent<Camera>();

@@ -18,7 +18,7 @@ public sealed class Analysis
 		Hashtable hashtable = new Hashtable();
 		hashtable.Clear();
 		hashtable.Add("epocTime", WWW.EscapeURL(getEpochTime().ToString()));
-		hashtable.Add("computerName", uniqueString);
+		hashtable.Add("computerName", WWW.EscapeURL(uniqueString));
 		hashtable.Add("callClass", WWW.EscapeURL(_callClass.ToString()));
 		hashtable.Add("function", WWW.EscapeURL(_function));
 		hashtable.Add("label", WWW.EscapeURL(_label));
@@ -41,7 +41,7 @@ public sealed class Analysis
 	private long getEpochTime()
 	{
 		System.DateTime baseDate 	= System.Convert.ToDateTime("1/1/1970 0:00:00 AM");
-		System.DateTime todaysDate 	= System.DateTime.Now;
+		System.DateTime todaysDate 	= System.DateTime.UtcNow;
 		System.TimeSpan diff = todaysDate.Subtract(baseDate);
 		// Whole seconds since the epoch, built from the TimeSpan parts. For example, 1 day, 2 h, 3
 		// min and 4 s gives ((1*24+2)*60+3)*60+4 = 93784. Milliseconds are dropped.

@@ -116,13 +116,19 @@ public class CameraAvoidObstacles : CameraObject
 	}
 
 	/// <summary>
-	/// Turning this option on clears useToggleVisible. The argument is returned unchanged.
+	/// Turning this option on clears useToggleVisible and shows what it hid. The argument is
+	/// returned unchanged.
 	/// </summary>
 	public bool setCameraToNearestPoint(bool set)
 	{
 		if (set)
 		{
 			useToggleVisible = false;
+			foreach (RaycastHit hit in oldHits)
+			{
+				hit.collider.gameObject.renderer.enabled = true;
+			}
+			oldHits = new RaycastHit[0];
 		}
 		return set;
 	}

@@ -102,12 +102,14 @@ public class CameraGUISplash : CameraObject {
 			Debug.LogError("Out of range: " + number);
 			return;
 		}
+		if(splashes[number] == null){
+			return;
+		}
 		activeSplashes.Add(splashes[number]);
 		// End time includes the fade, so a splash is fully visible for the random time and then
 		// fades over fadeSplashTime.
 		activeSplashesEndTime.Add(Time.realtimeSinceStartup + fadeSplashTime + Random.Range(showSplashTimeMin,showSplashTimeMax));
 		if(useWholeScreen){
-			// A null splash texture throws here, though drawing skips nulls.
 			float widthRect = splashes[number].width*splashesScale[number];
 			float heightRect = splashes[number].height*splashesScale[number];
 			// The random point is the splash center, so part of it can fall off screen.

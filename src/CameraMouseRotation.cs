@@ -60,6 +60,7 @@ public class CameraMouseRotation : CameraObject {
 			currentMousePos = new Vector3(Input.GetAxis("Mouse X")*-1, Input.GetAxis("Mouse Y")*-1, 0.0f);
 		}
 		
+		if(invertY) currentMousePos.y = -currentMousePos.y;
 		//Check input
 		if(Input.GetKey("mouse 1")){ //rotate
 			// The pitch change is applied only while it stays within 30 degrees of the start

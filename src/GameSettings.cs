@@ -24,8 +24,7 @@ public class GameSettings : MonoBehaviour {
 			
 			if (value) {
 				// The current listener volume is saved before muting so unmuting can restore it.
-				// Setting true twice overwrites the saved volume with 0.
-				effectAudioListenerVolume = AudioListener.volume;
+				if (!_effectsMuted) effectAudioListenerVolume = AudioListener.volume;
 				AudioListener.volume = 0;
 			} else {
 				AudioListener.volume = effectAudioListenerVolume;
@@ -173,12 +172,6 @@ public class GameSettings : MonoBehaviour {
 	
 	
 	void Awake() {	
-		// This runs before the duplicate check, so the duplicate still overwrites the saved volume
-		// and clears the muted flag.
-		effectAudioListenerVolume = AudioListener.volume;
-		_effectsMuted = false;
-
-		
 		// A second GameSettings loaded with a new scene destroys itself before reading prefs or
 		// calling DontDestroyOnLoad, so the first one stays the only instance.
 		GameSettings[] instances = FindObjectsOfType(typeof(GameSettings)) as GameSettings[];
@@ -187,6 +180,8 @@ public class GameSettings : MonoBehaviour {
 			Destroy(gameObject);
 			return;
 		}
+		effectAudioListenerVolume = AudioListener.volume;
+		_effectsMuted = false;
 		getPrefs();
 		saveAnimations();
 		setUpStaticVariables();

@@ -41,7 +41,7 @@ public class KeyboardController : MonoBehaviour {
 		if(Input.GetMouseButton(2)) {
             // Delta is from the previous frame's cursor. It is negated so the view moves against
             // the drag, and scaled by timeScale so dragging does nothing while paused.
-            Vector3 delta = (Input.mousePosition - lastMouse) * movementSpeed * mouseDamping * -1 * Time.timeScale;
+            Vector3 delta = (Input.mousePosition - lastMouse) * movementSpeed / mouseDamping * -1 * Time.timeScale;
 
 			thisTransform.Translate(delta.x, 0, delta.y);
 		}

@@ -75,7 +75,8 @@ public class MachineAnimationSetup : MonoBehaviour {
 	void Start ()
 	{
 		// Runs in Start, not Awake, so the parent's tileScript has had its own Awake first.
-		tileSound = machineBehaviour.tileScript.tileSound;
+		if(machineBehaviour != null)
+			tileSound = machineBehaviour.tileScript.tileSound;
 		if(!isSet)
 			setupAnimationEvents();
 	}
@@ -98,8 +99,8 @@ public class MachineAnimationSetup : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Takes the lock only when idle. The lock name is used only in the log message, and the idle
-	/// flag is cleared later by the caller or the played clip.
+	/// Takes the lock only when idle. The lock name is used only in the log message; the passive
+	/// loop's start event releases the lock.
 	/// </summary>
 	bool canPlayAnimation(string animationName)
 	{
@@ -109,7 +110,7 @@ public class MachineAnimationSetup : MonoBehaviour {
 			return false;
 		}
 		currentAnimationLock = animationName;
-		
+		_isIdle = false;
 		return true;
 	}
 	

@@ -17,7 +17,8 @@ public class SetRootHeight : MonoBehaviour {
 		heightTransform = tileController.getHeightTransform();
 		myParent = thisTransform.parent;
 		// Only y is snapped. The world x and z are left as they are.
-		thisTransform.position = new Vector3(thisTransform.position.x, heightTransform.position.y, thisTransform.position.z);
+		if(heightTransform != null)
+			thisTransform.position = new Vector3(thisTransform.position.x, heightTransform.position.y, thisTransform.position.z);
 	}
 
 	void Start () {

@@ -170,18 +170,19 @@ public class TileScript : MonoBehaviour{
 		if (tt == this.currentType)
 			return;
 
+        GameObject prefab = getPrefab(tt);
+        // With no prefab, the recursive call returns at once through the same-type check above, so
+        // the type, the counts and the model do not change.
+        if (prefab == null){
+            changeType(currentType);
+            return;
+        }
+
 		tc.changeTileCount(currentType, tt);
 
 		if (child != null)
             DestroyImmediate(child);
 
-        GameObject prefab = getPrefab(tt);
-        // With no prefab, the recursive call returns at once through the same-type check above, so
-        // the type does not change.
-        if (prefab == null){
-            changeType(currentType);
-            return;
-        }
         child = Instantiate(prefab) as GameObject; 
         child.transform.parent = transform;
         child.transform.localPosition = Vector3.zero;

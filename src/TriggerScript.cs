@@ -142,8 +142,8 @@ public class TriggerScript : MonoBehaviour
 
     void setToVO(CameraSettingsVO to)
     {
-        // With amount 0 only the to values are used, so lastTarget only needs to exist.
-        interpolate(lastTarget, to, 0);
+        // With amount 0 only the to values are used.
+        interpolate(to, to, 0);
     }
 
 	public void updateCameraList(){
@@ -279,9 +279,9 @@ public class TriggerScript : MonoBehaviour
 	{
 		// See this site for object destruction in editor
 		// http://wiki.unity3d.com/index.php?title=Destroy
-		if(!this.gameObject.active)
+		if(!this.gameObject.active && !Application.isPlaying)
 		{
-			// Destroy objects if the trigger object gets toggled off
+			// Destroy objects if the trigger object gets toggled off in the editor
 			try {
 				if(lastTarget != null){
 					DestroyImmediate(lastTarget.snapshot);

@@ -546,7 +546,7 @@ public class TutorialScript: MonoBehaviour {
 								inViewMode = false;	
 							}
 						}
-					} else {
+					} else if (!Input.GetButtonUp ("Fire1")) {
 						clickokay = true;
 					}
 				} else {
@@ -563,7 +563,7 @@ public class TutorialScript: MonoBehaviour {
 						AudioLoader.playSound (InputController.sound);
 						clickokay=false;
 						showT--;
-					}else{
+					}else if (!Input.GetButtonUp("Fire1")){
 						clickokay = true;
 					}
 				} else {

@@ -84,8 +84,8 @@ public class CameraScope : CameraObject
 
         // Set values
         scopeCamera.fieldOfView = fieldOfView;
-        // One below the main camera keeps the scope hidden until toggled.
-        scopeCamera.depth = cs.camera.depth - 1;
+        // One below the main camera keeps the scope hidden until toggled; one above if it was active.
+        scopeCamera.depth = cs.camera.depth + (isActive ? 1 : -1);
 
         csoTransform = scopeCameraObject.transform;
     }

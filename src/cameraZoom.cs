@@ -137,6 +137,7 @@ public class CameraZoom : CameraObject
 			 
 			yield return new WaitForEndOfFrame();
 		}
+		distance = desiredDistance;
 		this.busy = false;
 	}
 	#endregion

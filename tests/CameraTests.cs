@@ -42,6 +42,17 @@ public class CameraTests
 		return zone;
 	}
 
+	// Holds a mouse button, moves the mouse to the point and lets go.
+	static void drag(int button, Vector3 to)
+	{
+		Input.setMouseButton(button, true);
+		Play.seconds(0.02f);
+		Play.mouse(to);
+		Play.seconds(0.04f);
+		Input.setMouseButton(button, false);
+		Play.seconds(0.02f);
+	}
+
 	static void hold(KeyCode key, float s)
 	{
 		Input.setKey(key, true);
@@ -98,12 +109,7 @@ public class CameraTests
 		Assert.Equal(yaw + 25, cam.eulerAngles.y, 1);
 		hold(KeyCode.E, 0.5f);
 		Assert.Equal(yaw, cam.eulerAngles.y, 1);
-		Input.setMouseButton(1, true);
-		Play.seconds(0.02f);
-		Play.mouse(new Vector3(350, 200));
-		Play.seconds(0.04f);
-		Input.setMouseButton(1, false);
-		Play.seconds(0.02f);
+		drag(1, new Vector3(350, 200));
 		Assert.Equal(yaw + 5, cam.eulerAngles.y, 1);
 	}
 
@@ -127,13 +133,12 @@ public class CameraTests
 		hold(KeyCode.UpArrow, 2);
 		hold(KeyCode.A, 2);
 		near(new Vector3(-8, 10, 12), target.position);
-		Input.setMouseButton(2, true);
-		Play.seconds(0.02f);
-		Play.mouse(new Vector3(250, 250));
-		Play.seconds(0.02f);
-		Input.setMouseButton(2, false);
-		Play.seconds(0.02f);
+		drag(2, new Vector3(250, 250));
 		near(new Vector3(-3, 10, 7), target.position);
+		// The default damping divides a drag of 50 pixels down to a twentieth of a unit.
+		target.GetComponent<KeyboardController>().mouseDamping = 10000;
+		drag(2, new Vector3(200, 300));
+		near(new Vector3(-2.95f, 10, 6.95f), target.position, 0.01f);
 	}
 
 	[Fact]
@@ -284,8 +289,11 @@ public class CameraTests
 		splash.showSplashTimeMin = splash.showSplashTimeMax = 1;
 		splash.fadeSplashTime = 2;
 		splash.addSplash();
+		splash.addSplash();
 		splash.splashes[0] = tex("splat", 100, 50);
 		splash.showSplash(0);
+		// The second entry has no texture yet: it shows nothing, and the first stays.
+		splash.showSplash(1);
 		Play.seconds(0.02f);
 		GUI.Draw draw = Assert.Single(GUI.draws, d => d.name == "splat");
 		Assert.Equal(100, draw.rect.width);
@@ -316,6 +324,9 @@ public class CameraTests
 		GameObject zone = triggerZone(cs, typeof(BoxCollider));
 		Assert.True(zone.collider.isTrigger);
 		zone.GetComponent<TriggerScript>().triggerShake = true;
+		// Turned off and on in play, the zone keeps its settings.
+		zone.active = false;
+		zone.active = true;
 		zone.transform.position = new Vector3(0, 0, 50);
 		Play.seconds(0.1f);
 		zone.transform.position = cs.targetTransform.position;

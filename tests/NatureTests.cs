@@ -111,6 +111,18 @@ public class NatureTests
 	}
 
 	[Fact]
+	public void aMachinesMoveHoldsItsAnimationUntilTheLoop()
+	{
+		TileScript[] t = board((0, 0, TileType.Machine, 10));
+		Play.seconds(3);
+		MachineAnimationSetup animation = t[0].GetComponentInChildren<MachineAnimationSetup>();
+		Assert.True(animation.isIdle);
+		animation.doMoveUp();
+		animation.doAttack();
+		Assert.Contains("Cant play animation: ATTACK. Currently playing: MOVE_UP", Debug.messages);
+	}
+
+	[Fact]
 	public void machineHibernatesWithNoEnemyAndWakesWhenOneComes()
 	{
 		TileScript[] t = board((0, 0, TileType.Machine, 10));

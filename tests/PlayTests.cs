@@ -253,6 +253,10 @@ public class PlayTests
 		float volume = AudioListener.volume;
 		clickGui(319, 316);
 		Assert.True(GameSettings.effectsMuted && AudioListener.volume == 0 && drawn("effects_off"));
+		// The next level's own GameSettings leaves the muted effects as they are.
+		Application.LoadLevel("level2");
+		Play.seconds(0.1f);
+		Assert.True(GameSettings.effectsMuted && drawn("effects_off"));
 		clickGui(319, 316);
 		Assert.Equal(volume, AudioListener.volume);
 		clickGui(319, 136);

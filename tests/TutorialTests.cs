@@ -102,6 +102,11 @@ public class TutorialTests
 		Play.click(back);
 		Play.seconds(0.1f);
 		Assert.True(shows("eng2") && shows("back_tut_hover") && shows("forward_tut_default"));
+		// OnGUI runs for several events in a frame; one release steps one picture.
+		releaseWithThreeGUICalls(forward);
+		Assert.True(shows("eng3"));
+		releaseWithThreeGUICalls(back);
+		Assert.True(shows("eng2"));
 		Play.click(back);
 		Play.click(back);
 		Play.seconds(0.1f);
@@ -110,6 +115,15 @@ public class TutorialTests
 			Play.click(forward);
 		Play.seconds(0.1f);
 		Assert.True(shows("eng4") && !shows("eng5") && !shows("back_tut_hover") && Pause.isGamePaused);
+	}
+
+	static void releaseWithThreeGUICalls(Vector3 at)
+	{
+		Play.click(at);
+		TutorialScript tutorial = (TutorialScript)Object.FindObjectOfType(typeof(TutorialScript));
+		tutorial.OnGUI();
+		tutorial.OnGUI();
+		Play.seconds(0.02f);
 	}
 
 	[Fact]
