@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 and 14: the random level, and board editing through TileScript.createTile and the TileController it fills.
+// The random level, and board editing through TileScript.createTile and the TileController it fills.
 public class BoardTests
 {
 	static TileController tc { get { return TileController.getInstance(false); } }

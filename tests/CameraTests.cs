@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 15-17: the camera rig (CameraCreation, CameraScript), its modules, and the keyboard camera.
+// The camera rig (CameraCreation, CameraScript), its modules, and the keyboard camera.
 public class CameraTests
 {
 	// A camera made as the game makes one: at the origin, its target 10 ahead, the mouse mid-screen.

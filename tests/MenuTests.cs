@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-5: the start menu, the intro and outro videos, settings that last and usage events.
+// The start menu, the intro and outro videos, settings that last and usage events.
 public class MenuTests
 {
 	static ButtonScipt[] buttons() { return (ButtonScipt[])Object.FindObjectsOfType(typeof(ButtonScipt)); }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 7 and 8: machines and plants, with the flow between the plants, the cloud and the tornado.
+// Machines and plants, with the flow between the plants, the cloud and the tornado.
 public class NatureTests
 {
 	// A board of tiles made with TileScript.createTile; a frame lets bufferedHeight and the flow follow.

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6, 9, 10 and 11: move a plant, cloud and tornado, win and lose, pause and help, played on the host's scenes.
+// Move a plant, cloud and tornado, win and lose, pause and help, played on the host's scenes.
 public class PlayTests
 {
 	// A point given as the GUI gives it (y down from the top) on the screen (y up).

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 (hex board prototype) and 19 (scene scripts), built as a scene would hold them.
+// The hex board prototype and the scene scripts, built as a scene would hold them.
 public class SceneScriptTests
 {
 	static void near(Vector3 expected, Vector3 actual) { Assert.InRange(Vector3.Distance(expected, actual), 0f, 0.01f); }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 12: the tutorial, its steps t1 to t13 and the picture viewer's back and forward arrows.
+// The tutorial, its steps t1 to t13 and the picture viewer's back and forward arrows.
 public class TutorialTests
 {
 	static readonly Vector3 forward = new Vector3(596, 20, 0), back = new Vector3(549, 20, 0);
