@@ -22,7 +22,7 @@ public abstract class Attackable : MonoBehaviour
     private void Awake()
     {
         thisTransform = transform;
-        _health = 100f;
+        _health = GameController._START_HEALTH;
     }
 
     public virtual void startTakeover(TileScript tileToTakeover)
@@ -53,7 +53,7 @@ public abstract class Attackable : MonoBehaviour
         }
         _health += value;
         // Health is capped at 100, so a heal never pushes the colour past its starting tint.
-        _health = Mathf.Min(_health, 100f);
+        _health = Mathf.Min(_health, GameController.MAX_HEALTH);
         updateTileColor();
     }
 
@@ -86,7 +86,7 @@ public abstract class Attackable : MonoBehaviour
             return;
         }
 
-        float percent = _health/100f;
+        float percent = _health/GameController.MAX_HEALTH;
         // At 25 health the colour is 0.25 of the starting tint plus 0.75 red.
         columnMat.color = _initTileColor*percent + Color.red*(1f - percent);
     }

@@ -58,8 +58,7 @@ public class GameController : MonoBehaviour {
 	public static float[] FLOW_LIMITS = new float[] { 1.1f, 20f};
 	public static float[] MMSPEEDS = new float[] {1, 0.7f, 0.2f};
 	/// <summary>
-	/// Cloud power needed for a tornado. InputController checks the literal 25, so change both
-	/// together.
+	/// Cloud power needed for a tornado.
 	/// </summary>
 	public const int PRICE = 25; // pris for at producere en tornado
 	public const float CLOUD_GAIN = 0.5f; // how much the cloud loads each frame
@@ -75,7 +74,7 @@ public class GameController : MonoBehaviour {
 	public const float ATTACK_COOLDOWN_FOR_MACHINE = 9f;
 	public const float LOOK_FOR_TARGETS_TIMER = 0.2f;
 	/// <summary>
-	/// Kept small so a turret fires only when almost exactly aimed.
+	/// Height difference within which a machine counts as level with its target and attacks.
 	/// </summary>
 	public const float MACHINE_LEVEL_TOLERANCE = 0.01f; // the turret must be within xx degrees to shoot
 	public const float MACHINE_MOVE_SPEED = 0.5f; // how fast the movement-mechanism is

@@ -198,8 +198,7 @@ public class InputController : MonoBehaviour {
 				
 		TutorialScript.tornadoCursorDeniged = false;
 		
-		// 25 matches GameController.PRICE, the cost of one tornado in cloud power.
-		drawTornadoActiveCursor = Cloud.cloudPower >= 25 && canCreateTornado;
+		drawTornadoActiveCursor = Cloud.cloudPower >= GameController.PRICE && canCreateTornado;
 		if (tornadoEligible) {
 			Screen.showCursor = false;
 			

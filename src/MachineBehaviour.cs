@@ -44,7 +44,7 @@ public class MachineBehaviour : TileBehaviour
             return;
         }
 
-        float percent = _health / 100f;
+        float percent = _health / GameController.MAX_HEALTH;
         // Damage blends toward green here instead of red.
         columnMat.color = _initTileColor * percent + Color.green * (1f - percent);
     }
@@ -82,7 +82,7 @@ public class MachineBehaviour : TileBehaviour
         if (flow > 0)
         {
             // Flow is continuous damage: at flow 10 it removes 14 health per second.
-            receiveAttack(null, 1.4f*flow*Time.deltaTime);
+            receiveAttack(null, GameController.TORNADO_POWER*flow*Time.deltaTime);
         }
 
         if(InputController.youLostThegame && !sendSmoke)
@@ -169,13 +169,13 @@ public class MachineBehaviour : TileBehaviour
 
         // Turns toward the target at the target's position in every frame, at the model's own
         // height, so the machine only turns about the vertical axis.
-        while (Quaternion.Angle(tileScript.model.transform.rotation, rotation) > 0.03f)
+        while (Quaternion.Angle(tileScript.model.transform.rotation, rotation) > GameController.MACHINE_ROTATION_TOLORANCE)
         {
             tempPos = currentTarget.transform.position;
             targetPos = new Vector3(tempPos.x, tileScript.model.transform.position.y, tempPos.z);
 
             rotation = Quaternion.LookRotation(targetPos - tileScript.model.transform.position);
-            tileScript.model.transform.rotation = Quaternion.Lerp(tileScript.model.transform.rotation, rotation, Time.deltaTime * 5f);
+            tileScript.model.transform.rotation = Quaternion.Lerp(tileScript.model.transform.rotation, rotation, Time.deltaTime * GameController.ROTATE_SMOOTH);
             yield return new WaitForSeconds(Time.deltaTime);
         }
 
@@ -197,10 +197,10 @@ public class MachineBehaviour : TileBehaviour
         Vector3 tempPos = tileScript.model.transform.position + Vector3.forward*10;
         Quaternion rotation = Quaternion.LookRotation(tempPos - tileScript.model.transform.position);
 
-        while (Quaternion.Angle(tileScript.model.transform.rotation, rotation) > 0.03f)
+        while (Quaternion.Angle(tileScript.model.transform.rotation, rotation) > GameController.MACHINE_ROTATION_TOLORANCE)
         {
             rotation = Quaternion.LookRotation(tempPos - tileScript.model.transform.position);
-            tileScript.model.transform.rotation = Quaternion.Lerp(tileScript.model.transform.rotation, rotation, Time.deltaTime * 5f);
+            tileScript.model.transform.rotation = Quaternion.Lerp(tileScript.model.transform.rotation, rotation, Time.deltaTime * GameController.ROTATE_SMOOTH);
             yield return new WaitForSeconds(Time.deltaTime);
         }
 
@@ -251,7 +251,7 @@ public class MachineBehaviour : TileBehaviour
                 // it.
                 float dist = currentTarget.bufferedHeight - tileScript.bufferedHeight;
 
-                if (Mathf.Abs(dist) > 0.01f)
+                if (Mathf.Abs(dist) > GameController.MACHINE_LEVEL_TOLERANCE)
                 {
                     lockTarget = true;
                     if (Mathf.Sign(dist) == 1)
@@ -348,13 +348,13 @@ public class MachineBehaviour : TileBehaviour
 
                 Quaternion rotation = Quaternion.LookRotation(targetPos - tileScript.model.transform.position);
 
-                if (Quaternion.Angle(tileScript.model.transform.rotation, rotation) > 0.03f)
+                if (Quaternion.Angle(tileScript.model.transform.rotation, rotation) > GameController.MACHINE_ROTATION_TOLORANCE)
                 {
                     changeState(States.Rotate);
                     break;
                 }
 
-                if (Mathf.Abs(currentTarget.bufferedHeight - tileScript.bufferedHeight) > 0.01f)
+                if (Mathf.Abs(currentTarget.bufferedHeight - tileScript.bufferedHeight) > GameController.MACHINE_LEVEL_TOLERANCE)
                 {
                     changeState(States.Move);
                     break;
@@ -411,11 +411,11 @@ public class MachineBehaviour : TileBehaviour
         {
             case "attackFlame":
                 spawnFire();
-                currentTarget.currentBehaviour.receiveAttack(tileScript, 30);
+                currentTarget.currentBehaviour.receiveAttack(tileScript, GameController.MACHINE_ATTACK_DAMAGE_FLAME);
                 break;
             case "attackToAggressive":
                 StartCoroutine(spawnExplosion(tinyExplosion, currentTarget.model.transform.position + Vector3.up));
-                currentTarget.currentBehaviour.receiveAttack(tileScript, 30);
+                currentTarget.currentBehaviour.receiveAttack(tileScript, GameController.MACHINE_ATTACK_DAMAGE_SHOOT);
                 break;
 
             default:
@@ -440,7 +440,7 @@ public class MachineBehaviour : TileBehaviour
 
     private void spawnFire()
     {
-        flameThrower.activate(1f);
+        flameThrower.activate(GameController.FLAMETHROWER_EMIT_TIME);
     }
 
     private IEnumerator attackCoroutine()
@@ -458,7 +458,7 @@ public class MachineBehaviour : TileBehaviour
             machineAnimation.doAttack();
             // One attack cycle takes nine seconds, which matches the attack animation plus its
             // event.
-            yield return new WaitForSeconds(9f);
+            yield return new WaitForSeconds(GameController.ATTACK_COOLDOWN_FOR_MACHINE);
 
             if (_isDead)
             {
@@ -472,7 +472,7 @@ public class MachineBehaviour : TileBehaviour
                 break;
             }
 
-            if (Mathf.Abs(currentTarget.bufferedHeight - tileScript.bufferedHeight) > 0.01f)
+            if (Mathf.Abs(currentTarget.bufferedHeight - tileScript.bufferedHeight) > GameController.MACHINE_LEVEL_TOLERANCE)
             {
                 changeState(States.Idle);
                 break;
@@ -499,7 +499,7 @@ public class MachineBehaviour : TileBehaviour
         bool tempHasEnemy = false;
         while (Application.isPlaying && !isDead)
         {
-            yield return new WaitForSeconds(0.2f);
+            yield return new WaitForSeconds(GameController.LOOK_FOR_TARGETS_TIMER);
 
             if(_health < 0)
             {

@@ -77,7 +77,7 @@ public class MainGUI : MonoBehaviour {
 		// 60 and height 49, segments 0 and 1 are full, and segment 2 fills (60-50)*49/25 = 19.6
 		// px, so its top sits 29.4 px down.
 		for(int i = 0; i < 4; i++) {
-			skyOverRectTemp = new Rect(Screen.width - ((i + 1) * (texWidth + 10)), 10 + (texHeight - Mathf.Min( ((Cloud.cloudPower - 25 * i) * texHeight) / 25f, texHeight)), texWidth, Mathf.Min( (Cloud.cloudPower * texHeight) / 25f, texHeight));
+			skyOverRectTemp = new Rect(Screen.width - ((i + 1) * (texWidth + 10)), 10 + (texHeight - Mathf.Min( ((Cloud.cloudPower - GameController.PRICE * i) * texHeight) / GameController.PRICE, texHeight)), texWidth, Mathf.Min( (Cloud.cloudPower * texHeight) / GameController.PRICE, texHeight));
 			
 			if(i == 0) {
 				skyOverRect1 = skyOverRectTemp;
@@ -97,7 +97,7 @@ public class MainGUI : MonoBehaviour {
 			} 
 			// Shifts the texture up by the same offset inside the group, so the group clips it and
 			// only its lower part shows.
-			GUI.DrawTexture(new Rect(0, -(texHeight - Mathf.Min( ((Cloud.cloudPower - 25 * i) * texHeight) / 25f, texHeight)), texWidth, texHeight), skyOver, ScaleMode.ScaleToFit);
+			GUI.DrawTexture(new Rect(0, -(texHeight - Mathf.Min( ((Cloud.cloudPower - GameController.PRICE * i) * texHeight) / GameController.PRICE, texHeight)), texWidth, texHeight), skyOver, ScaleMode.ScaleToFit);
 			GUI.EndGroup();
 		}
 	}

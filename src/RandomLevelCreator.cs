@@ -14,7 +14,7 @@ public class RandomLevelCreator : MonoBehaviour {
 		tileController = TileController.getInstance(false);
 
 		// The integer maximum is exclusive: 40 to 59 tiles.
-		addRandomTiles(Random.Range(40,60));
+		addRandomTiles(Random.Range(GameController.RANDOM_LEVEL_SPAWN_AMOUNT_MIN,GameController.RANDOM_LEVEL_SPAWN_AMOUNT_MAX));
 
 		randomizeAll();
 
@@ -56,7 +56,7 @@ public class RandomLevelCreator : MonoBehaviour {
 		foreach(TileScript script in tileController.tiles) {
 			if(script.currentType != TileType.Ball) {
 				// Float range, both ends inclusive: 7.5 to 10.
-				script.tileHeightReal = Random.Range(7.5f,10);
+				script.tileHeightReal = Random.Range(GameController.RANDOM_LEVEL_TILE_MIN_HEIGHT,GameController.RANDOM_LEVEL_TILE_MAX_HEIGHT);
 			}
 		}
 	}

@@ -82,13 +82,13 @@ public class TileScript : MonoBehaviour{
 
 		// Clamp the starting height into 8..12. A tile placed at y = 5 moves up to 8, and one at
 		// 14 moves down to 12.
-		if (bufferedHeight < 8){
-			thisTransform.position = new Vector3(thisTransform.position.x, 8, thisTransform.position.z);
-			bufferedHeight = 8;
+		if (bufferedHeight < GameController.MIN_TILEHEIGHT){
+			thisTransform.position = new Vector3(thisTransform.position.x, GameController.MIN_TILEHEIGHT, thisTransform.position.z);
+			bufferedHeight = GameController.MIN_TILEHEIGHT;
 		}
-		if (bufferedHeight > 12){
-			thisTransform.position = new Vector3(thisTransform.position.x, 12, thisTransform.position.z);
-			bufferedHeight = 12;
+		if (bufferedHeight > GameController.MAX_TILEHEIGHT){
+			thisTransform.position = new Vector3(thisTransform.position.x, GameController.MAX_TILEHEIGHT, thisTransform.position.z);
+			bufferedHeight = GameController.MAX_TILEHEIGHT;
 		}
 
 		if(currentType != TileType.Ball){
@@ -124,13 +124,13 @@ public class TileScript : MonoBehaviour{
 	    // Re-reads the height each frame, so unclamped writes made through tileHeightReal are
 	    // pulled back into 8..12 on the next Update.
 	    bufferedHeight = thisTransform.position.y;
-	    if (bufferedHeight < 8){
-		    thisTransform.position = new Vector3(thisTransform.position.x, 8, thisTransform.position.z);
-		    bufferedHeight = 8;
+	    if (bufferedHeight < GameController.MIN_TILEHEIGHT){
+		    thisTransform.position = new Vector3(thisTransform.position.x, GameController.MIN_TILEHEIGHT, thisTransform.position.z);
+		    bufferedHeight = GameController.MIN_TILEHEIGHT;
 	    }
-	    if (bufferedHeight > 12){
-		    thisTransform.position = new Vector3(thisTransform.position.x, 12, thisTransform.position.z);
-		    bufferedHeight = 12;
+	    if (bufferedHeight > GameController.MAX_TILEHEIGHT){
+		    thisTransform.position = new Vector3(thisTransform.position.x, GameController.MAX_TILEHEIGHT, thisTransform.position.z);
+		    bufferedHeight = GameController.MAX_TILEHEIGHT;
 		}
     }
 
@@ -448,10 +448,10 @@ public class TileScript : MonoBehaviour{
 			{
 				thisTransform = transform;
 			}
-			if (value < 8)
-				value = 8;
-            if (value > 12)
-                value = 12;
+			if (value < GameController.MIN_TILEHEIGHT)
+				value = GameController.MIN_TILEHEIGHT;
+            if (value > GameController.MAX_TILEHEIGHT)
+                value = GameController.MAX_TILEHEIGHT;
 			thisTransform.position = new Vector3(thisTransform.position.x, value, thisTransform.position.z);
         }
     }

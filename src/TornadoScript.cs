@@ -11,7 +11,7 @@ public class TornadoScript : MonoBehaviour{
 	private List<TileScript> neighbors;
 	private bool despawned = false;
 
-	public static float tornadoTime = 3f;
+	public static float tornadoTime = GameController.TORNADO_LIFETIME;
 
 	private TornadoSound sound;
 
@@ -47,11 +47,11 @@ public class TornadoScript : MonoBehaviour{
 		sound.tileSound = machineTile.tileSound;
 		sound.init(machineTile);
 
-		// Reset to 3 on every spawn, because the field is static and shared by all tornadoes.
-		tornadoTime = 3f;
+		// Reset on every spawn, because the field is static and shared by all tornadoes.
+		tornadoTime = GameController.TORNADO_LIFETIME;
 
 		// A price of 25 is paid in 10 steps of 2.5, about 0.01 seconds apart.
-		StartCoroutine(payTheCost(25));
+		StartCoroutine(payTheCost(GameController.PRICE));
 		foreach (TileScript tile in neighbors)
 		{
 			if (tile.currentType == TileType.Plant)
@@ -88,12 +88,12 @@ public class TornadoScript : MonoBehaviour{
 			}
 		}
 		TileController.updateFlow();
-		sound.fadeOut(2);
+		sound.fadeOut(GameController.TORNADO_DESPAWN_FADE_TIME);
 		float value = 0;
 		while (value < 1)
 		{
-			// Alpha goes from 1 to 0 over about 2 seconds, matching fadeOut(2).
-			value += Time.deltaTime / 2;
+			// Alpha goes from 1 to 0 over the fade time, as the sound fades out.
+			value += Time.deltaTime / GameController.TORNADO_DESPAWN_FADE_TIME;
 			foreach (Renderer render in renderers){
 				Color tempColor = render.material.color;
 				render.material.color = new Color(tempColor.r, tempColor.g, tempColor.b, 1 - value);

@@ -347,7 +347,7 @@ public class TutorialScript: MonoBehaviour {
 				plantFlow = plant.gameObject.GetComponent<PlantBehaviour>().flowObject;
 				doTheMove = true;
 			}
-			if (plantFlow.getIncomingFlow() > 15f){
+			if (plantFlow.getIncomingFlow() > GameController.TUTORIAL_FLOW_REQUERET){
 				taskCompleted =true;
 			}
 			keepEmAlive(machine, plant);
@@ -394,7 +394,7 @@ public class TutorialScript: MonoBehaviour {
 				doTheMove = true;
 			}
 			// True once cloudPower reaches 25. For example, 24.9 gives 0 and 25 gives 1.
-			if (((int)(Cloud.cloudPower /25))>= 1){
+			if (((int)(Cloud.cloudPower / GameController.PRICE))>= 1){
 				taskCompleted =true;
 			}
 			keepEmAlive(machine, plant);
@@ -486,13 +486,13 @@ public class TutorialScript: MonoBehaviour {
 		// follows the frame rate.
 		if (doTheMove){
 			if(shakeSkakeShake >= 0f && down){
-				shakeSkakeShake += 10f;
-				if(shakeSkakeShake > 158){
+				shakeSkakeShake += GameController.LOWERTUTORIALTIPSSPEED;
+				if(shakeSkakeShake > GameController.LOWERTUTORIALTIPSDISTANCE){
 					down = false;
 				}
 			}
 			if(!down){
-				shakeSkakeShake -=10f;
+				shakeSkakeShake -=GameController.LOWERTUTORIALTIPSSPEED;
 				if(shakeSkakeShake <= 0f){
 					shakeSkakeShake = 0f;
 					doTheMove = false;
