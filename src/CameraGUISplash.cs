@@ -113,7 +113,7 @@ public class CameraGUISplash : CameraObject {
 			float widthRect = splashes[number].width*splashesScale[number];
 			float heightRect = splashes[number].height*splashesScale[number];
 			// The random point is the splash center, so part of it can fall off screen.
-			activeSplashPositions.Add(new Rect(Random.Range(0f,(float)screenWidth)-widthRect*0.5f, Random.Range(0f,(float)screenHeight)-heightRect*0.5f, widthRect, heightRect));
+			activeSplashPositions.Add(new Rect(Random.Range(0f,screenWidth)-widthRect*0.5f, Random.Range(0f,screenHeight)-heightRect*0.5f, widthRect, heightRect));
 		}else{
 			// Here the random point is the top-left corner, taken within left..width and
 			// top..height.

@@ -106,38 +106,34 @@ public class CameraMove
 	{
 		// Two points through the screen centre at depths 3 and 0. Their difference runs along the
 		// camera's view direction and is 3 units long.
-		Vector3 vertical =	cam.ScreenToWorldPoint(new Vector3(width / 2, height / 2, 3)) - 
+		Vector3 viewDirection =	cam.ScreenToWorldPoint(new Vector3(width / 2, height / 2, 3)) - 
 									cam.ScreenToWorldPoint(new Vector3(width / 2, height / 2, 0));
-		Vector3 horizontal = Math.crossProduct(normal, vertical);
-		return horizontal;
+		return Math.crossProduct(normal, viewDirection);
 	}
 
 	public static Vector3 worldCoordinatesLeft(int height, int width, Camera cam, Vector3 normal)
 	{
-		Vector3 vertical =	cam.ScreenToWorldPoint(new Vector3(width / 2, height / 2, 3)) - 
+		Vector3 viewDirection =	cam.ScreenToWorldPoint(new Vector3(width / 2, height / 2, 3)) - 
 									cam.ScreenToWorldPoint(new Vector3(width / 2, height / 2, 0));
-		Vector3 horizontal = Math.crossProduct(vertical, normal);
-		return horizontal;
+		return Math.crossProduct(viewDirection, normal);
 	}
 
 	public static Vector3 worldCoordinatesFront(int height, int width, Camera cam, Vector3 normal)
 	{
-		Vector3 vertical =	cam.ScreenToWorldPoint(new Vector3(width / 2, height / 2, 3)) - 
+		Vector3 viewDirection =	cam.ScreenToWorldPoint(new Vector3(width / 2, height / 2, 3)) - 
 									cam.ScreenToWorldPoint(new Vector3(width / 2, height / 2, 0));
-		Vector3 horizontal = Math.crossProduct(normal, vertical);
+		Vector3 horizontal = Math.crossProduct(normal, viewDirection);
 		// Combines horizontal with the normal. worldCoordinatesBack uses the same operands in
 		// swapped order.
-		Vector3 cavalry = Math.crossProduct(horizontal, normal);
-		return cavalry;
+		return Math.crossProduct(horizontal, normal);
 	}
 
 	public static Vector3 worldCoordinatesBack(int height, int width, Camera cam, Vector3 normal)
 	{
-		Vector3 vertical =	cam.ScreenToWorldPoint(new Vector3(width / 2, height / 2, 3)) - 
+		Vector3 viewDirection =	cam.ScreenToWorldPoint(new Vector3(width / 2, height / 2, 3)) - 
 									cam.ScreenToWorldPoint(new Vector3(width / 2, height / 2, 0));
-		Vector3 horizontal = Math.crossProduct(normal, vertical);
-		Vector3 cavalry = Math.crossProduct(normal, horizontal);
-		return cavalry;
+		Vector3 horizontal = Math.crossProduct(normal, viewDirection);
+		return Math.crossProduct(normal, horizontal);
 	}
 
 	public static void debugLineScreenSpace(int height, int width, Vector3 mousePosition, Camera cam)
@@ -160,12 +156,12 @@ public class CameraMove
 
 	public static Vector3[] relativeWorldCoordinates(int height, int width, Camera cam, Vector3 normal)
 	{
-		Vector3 horizontal = worldCoordinatesFront(height, width, cam, normal);
-		Vector3 vertical = worldCoordinatesRight(height, width, cam, normal);
+		Vector3 front = worldCoordinatesFront(height, width, cam, normal);
+		Vector3 right = worldCoordinatesRight(height, width, cam, normal);
 		Vector2 mouseVector = centerToMouseVector();
 		// Each direction is scaled by the raw pixel offset, so a mouse 940 px right of centre
 		// gives 940 times the right vector.
-		return new Vector3[2] { horizontal * mouseVector.y, vertical * mouseVector.x };
+		return new Vector3[2] { front * mouseVector.y, right * mouseVector.x };
 	}
 
 	public static bool mouseOnEdge(int height, int width, Vector3 mousePosition, int percent, bool offscreen)

@@ -166,8 +166,7 @@ public class GameSettings : MonoBehaviour {
 	private static GameSettings createInstance() {
 		GameObject holder = new GameObject();
 		holder.name = "GameSettings";
-		GameSettings gameSettings = holder.AddComponent<GameSettings>();
-		return gameSettings;
+		return holder.AddComponent<GameSettings>();
 	}
 	
 	

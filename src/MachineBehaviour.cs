@@ -427,9 +427,9 @@ public class MachineBehaviour : TileBehaviour
     private IEnumerator spawnExplosion(GameObject obj, Vector3 pos)
     {
         yield return new WaitForSeconds(1f);
-        GameObject temp = Instantiate(obj) as GameObject;
-        temp.transform.position = pos;
-        StartCoroutine(destroyExplosionObject(temp));
+        GameObject explosion = Instantiate(obj) as GameObject;
+        explosion.transform.position = pos;
+        StartCoroutine(destroyExplosionObject(explosion));
     }
 
     private IEnumerator destroyExplosionObject(GameObject obj)

@@ -50,7 +50,7 @@ public class PlaceHexagons : MonoBehaviour {
 				{
 					mCellMetrics.computeCorners(cornersX, cornersY);
 					//centedXY gives the x and z position
-					hexArray[i,j] = Instantiate(hexagon, new Vector3((float)mCellMetrics.getCenterXY()[0],0,(float)mCellMetrics.getCenterXY()[1]),Quaternion.identity) as
+					hexArray[i,j] = Instantiate(hexagon, new Vector3(mCellMetrics.getCenterXY()[0],0,mCellMetrics.getCenterXY()[1]),Quaternion.identity) as
 					    GameObject;
 					// The name carries the column and row, for example "Cylinder [2,3]".
 					hexArray[i,j].name = "Cylinder [" + i.ToString() + "," + j.ToString() + "]";

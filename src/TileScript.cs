@@ -256,7 +256,7 @@ public class TileScript : MonoBehaviour{
     /// <param name="tt"></param>
     public void createType(TileType tt){
 
-        List<TileScript> temp = new List<TileScript>();
+        List<TileScript> ballNeighbors = new List<TileScript>();
         if (currentType == tt){
             Debug.LogWarning("TileScript.changeType(): Trying to set the tileType to the same");
             return;
@@ -266,7 +266,7 @@ public class TileScript : MonoBehaviour{
         if (tt == TileType.Ball){
             foreach (TileScript us in neighbors){
                 if (us.currentType == TileType.Ball){
-                    temp.Add(us);
+                    ballNeighbors.Add(us);
                     us.neighbors.Remove(this);
                 }
             }
@@ -274,18 +274,17 @@ public class TileScript : MonoBehaviour{
 
         changeType(tt);
         if (tt == TileType.Ball){
-            foreach (TileScript ts in temp){
+            foreach (TileScript ts in ballNeighbors){
                 neighbors.Remove(ts);
-                // foo becomes true when the former neighbour still touches at least one non-Ball
-                // tile. Otherwise that tile is removed from the controller.
-                bool foo = false;
+                // A former neighbour that touches no non-Ball tile any more leaves the controller.
+                bool touchesNonBall = false;
                 foreach (TileScript tus in ts.neighbors){
                     if (tus.currentType != TileType.Ball){
 
-                        foo = true;
+                        touchesNonBall = true;
                     }
                 }
-                if (foo == false){
+                if (touchesNonBall == false){
                     tc.removeTile(ts);
                 }
             }

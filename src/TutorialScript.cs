@@ -134,7 +134,7 @@ public class TutorialScript: MonoBehaviour {
 
 	private bool inViewMode = false;
 	private float timestamp = 0f;
-	private float shakeSkakeShake = 0f;
+	private float lowerTipsOffset = 0f;
 	
 	private bool releaseMouseFromStep8Done = false;
 	// Update is called once per frame
@@ -485,16 +485,16 @@ public class TutorialScript: MonoBehaviour {
 		// in the same frame, then falls 10 per frame to 0. That is about 31 frames, so its speed
 		// follows the frame rate.
 		if (doTheMove){
-			if(shakeSkakeShake >= 0f && down){
-				shakeSkakeShake += GameController.LOWERTUTORIALTIPSSPEED;
-				if(shakeSkakeShake > GameController.LOWERTUTORIALTIPSDISTANCE){
+			if(lowerTipsOffset >= 0f && down){
+				lowerTipsOffset += GameController.LOWERTUTORIALTIPSSPEED;
+				if(lowerTipsOffset > GameController.LOWERTUTORIALTIPSDISTANCE){
 					down = false;
 				}
 			}
 			if(!down){
-				shakeSkakeShake -=GameController.LOWERTUTORIALTIPSSPEED;
-				if(shakeSkakeShake <= 0f){
-					shakeSkakeShake = 0f;
+				lowerTipsOffset -=GameController.LOWERTUTORIALTIPSSPEED;
+				if(lowerTipsOffset <= 0f){
+					lowerTipsOffset = 0f;
 					doTheMove = false;
 					down = true;
 				}
@@ -510,9 +510,9 @@ public class TutorialScript: MonoBehaviour {
 		GUI.depth = -10;
 		 // Picture panel along the bottom. Forward button in the bottom-right corner, back button
 		 // just left of it. All three move down with the slide offset.
-		 r = new Rect (0, Screen.height - 136 + shakeSkakeShake, 640, 136);
-		 nextRect = new Rect (Screen.width - 65, Screen.height - 43 + shakeSkakeShake, 42, 43);
-		Rect nextRect2 = new Rect (Screen.width - 112, Screen.height - 43 + shakeSkakeShake, 42, 43);
+		 r = new Rect (0, Screen.height - 136 + lowerTipsOffset, 640, 136);
+		 nextRect = new Rect (Screen.width - 65, Screen.height - 43 + lowerTipsOffset, 42, 43);
+		Rect nextRect2 = new Rect (Screen.width - 112, Screen.height - 43 + lowerTipsOffset, 42, 43);
 		
 		
 		
